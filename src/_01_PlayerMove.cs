@@ -17,10 +17,6 @@ public class _01_PlayerMove : MonoBehaviour
 
 	void Update ()
     {
-        // The position is written before this frame's input is read, so a key press shows up one
-        // frame later.
-        transform.position = new Vector3(PosX, 0, PosZ);
-
         if (Input.GetKey(KeyCode.W))
             PosZ += PlayerSpeed * Time.deltaTime;
 
@@ -38,5 +34,6 @@ public class _01_PlayerMove : MonoBehaviour
         // PlayerSpeed is.
         PosX = Mathf.Clamp(PosX, -BorderX, BorderX);
         PosZ = Mathf.Clamp(PosZ, -BorderZ, BorderZ);
+        transform.position = new Vector3(PosX, 0, PosZ);
     }
 }

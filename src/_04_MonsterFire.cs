@@ -61,12 +61,6 @@ public class _04_MonsterFire : MonoBehaviour
 
         }
 
-        if (MonsterLife <= 0)
-        {
-            Destroy(gameObject);
-            _07_GameCtrl.Score += GetScore;
-        }
-
         // Shows the remaining life as a fraction, for example 60 out of 100 gives 0.6.
         LifeBar.GetComponent<Image>().fillAmount = MonsterLife / MonsterLifeMax;
     }
