@@ -9,13 +9,19 @@ public class _08_PlaneCollider : MonoBehaviour
         if(Other.gameObject.tag == "Monster")
         {
             Destroy(Other.gameObject);
-            if (_07_GameCtrl.PlaneLife > 0) _07_GameCtrl.PlaneLife--;
+            if (_07_GameCtrl.PlaneLife > 0)
+            {
+                _07_GameCtrl.PlaneLife--;
+            }
         }
 
         if (Other.gameObject.tag == "MonsterBullet")
         {
             Destroy(Other.gameObject);
-            if (_07_GameCtrl.PlaneLife > 0) _07_GameCtrl.PlaneLife--;
+            if (_07_GameCtrl.PlaneLife > 0)
+            {
+                _07_GameCtrl.PlaneLife--;
+            }
         }
 
         if (Other.gameObject.tag == "Bun")
