@@ -118,7 +118,6 @@ public static class Scenes
         monsterFire.LifeBar = monster;
 
         var plane = Make<_08_PlaneCollider>("Player", 0, -12.6f).gameObject;
-        plane.tag = "Player";
         plane.AddComponent<Collider>().size = new Vector3(2, 1, 2);
         var fire = plane.AddComponent<_03_PlayerFire>();
         fire.PlayerBullet = Shot("PlayerBullet", "Bullet", 20, 1);

@@ -37,7 +37,7 @@ public class GameTests
     static GameObject Find(string name) => Engine.objects.First(g => g.name == name);
     static Vector3 At(GameObject g) => g.transform.position;
     static int Count(string prefab) => Engine.objects.Count(g => g.name == prefab + "(Clone)");
-    static GameObject Spawn(GameObject prefab, float x, float z) => Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
+    static GameObject Spawn(GameObject prefab, float x, float z) => Object.Instantiate(prefab, new Vector3(x, 0, z), default);
     static _04_MonsterFire Monster => Find("Spawner").GetComponent<_09_FireMonster>().Monster.GetComponent<_04_MonsterFire>();
 
     // Fires that many player bullets into the target, then runs the frame of the hits and the next.

@@ -118,7 +118,6 @@ namespace UnityEngine
     {
         float angle;
 
-        public static Quaternion identity => default;
         public Vector3 eulerAngles => new Vector3(0, (angle % 360 + 360) % 360, 0);
 
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { angle = y };
