@@ -11,11 +11,11 @@ public class _03_PlayerFire : MonoBehaviour
     public float Interval;
 
     /// <summary>
-    /// FireLv and TA are static so other scripts can set them. Start resets FireLv to 0 for each
-    /// new round.
+    /// FireLv and PowerTime are static so other scripts can set them. Start resets FireLv to 0 for
+    /// each new round.
     /// </summary>
     public static int FireLv;
-    public static float TA;
+    public static float PowerTime;
     public GameObject PowerBar;
 
     void Start ()
@@ -26,9 +26,9 @@ public class _03_PlayerFire : MonoBehaviour
 
 	void Update ()
     {
-        // TA runs from 0 to 4 seconds, and the bar shows TA / 4. For example, TA = 2 fills half
-        // the bar.
-        PowerBar.GetComponent<Image>().fillAmount = TA / 4f;
+        // PowerTime runs from 0 to 4 seconds, and the bar shows PowerTime / 4. For example,
+        // PowerTime = 2 fills half the bar.
+        PowerBar.GetComponent<Image>().fillAmount = PowerTime / 4f;
 
         if (MouseControlMode == MouseControlMenu.ClickShoot)
         {
@@ -43,12 +43,12 @@ public class _03_PlayerFire : MonoBehaviour
 
         // When the power-up time runs out, level 2 drops to level 1 and gets another 4 seconds.
         // Level 1 drops straight to 0.
-        if (TA <= 0)
+        if (PowerTime <= 0)
         {
             if (FireLv == 2)
             {
                 FireLv--;
-                TA = 4;
+                PowerTime = 4;
             }
             else if(FireLv == 1)
             {
@@ -56,8 +56,8 @@ public class _03_PlayerFire : MonoBehaviour
             }
         }else
         {
-            // TA counts down in seconds only while it is above zero.
-            TA -= 1 * Time.deltaTime;
+            // PowerTime counts down in seconds only while it is above zero.
+            PowerTime -= 1 * Time.deltaTime;
         }
     }
 

@@ -32,7 +32,7 @@ public class _08_PlaneCollider : MonoBehaviour
             {
                 _03_PlayerFire.FireLv++;
             }
-            _03_PlayerFire.TA = 4F;
+            _03_PlayerFire.PowerTime = 4F;
         }
 
         if (Other.gameObject.tag == "Love")

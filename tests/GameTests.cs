@@ -119,12 +119,12 @@ public class GameTests
     {
         Play("AF01");
         _03_PlayerFire.FireLv = 2;
-        _03_PlayerFire.TA = 2;
+        _03_PlayerFire.PowerTime = 2;
         Run(1);
         Assert.Equal(0.5f, Find("PowerBar").GetComponent<Image>().fillAmount);
         Run(105);
         Assert.Equal(1, _03_PlayerFire.FireLv);
-        Assert.InRange(_03_PlayerFire.TA, 3.9f, 4f);
+        Assert.InRange(_03_PlayerFire.PowerTime, 3.9f, 4f);
         Run(205);
         Assert.Equal(0, _03_PlayerFire.FireLv);
     }
@@ -190,7 +190,7 @@ public class GameTests
         }
         Meet(Monster.Bun, 3, 1);
         Assert.Equal(2, _03_PlayerFire.FireLv);
-        Assert.Equal(4f, _03_PlayerFire.TA);
+        Assert.Equal(4f, _03_PlayerFire.PowerTime);
         // The enemy fires as it arrives, so its bullet costs a life too.
         Meet(Monster.gameObject, 1, 2);
         Assert.Equal(1, _07_GameCtrl.PlaneLife);
