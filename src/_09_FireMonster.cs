@@ -3,39 +3,39 @@ using UnityEngine;
 public class _09_FireMonster : MonoBehaviour
 {
     public GameObject Monster;
-    private float TA;
-    private float TS = 5;
-    private float X;
+    private float SpawnTime;
+    private float StepTime = 5;
+    private float Step;
 
 	void Start ()
     {
-        TA = Random.Range(5f, 7f);	
+        SpawnTime = Random.Range(5f, 7f);	
 	}
 	
 
 	void Update ()
     {
-		if(TA <= 0)
+		if(SpawnTime <= 0)
         {
             Instantiate(Monster, transform.position, transform.rotation);
-            // The spawn gap shrinks as X grows. With X = 1, it is a random value from 3 to 6
+            // The spawn gap shrinks as Step grows. With Step = 1, it is a random value from 3 to 6
             // seconds.
-            TA = Random.Range(4 - X, 7 - X);
+            SpawnTime = Random.Range(4 - Step, 7 - Step);
         }else
         {
-            TA -= 1 * Time.deltaTime;
+            SpawnTime -= 1 * Time.deltaTime;
         }
 
-        if(TS <= 0)
+        if(StepTime <= 0)
         {
-            X += 0.5f;
-            // X rises by 0.5 after the first 5 seconds, then again after 25, 30, 35 seconds and so
-            // on.
-            TS = 20 + (10 * X);
+            Step += 0.5f;
+            // Step rises by 0.5 after the first 5 seconds, then again after 25, 30, 35 seconds and
+            // so on.
+            StepTime = 20 + (10 * Step);
         }
         else
         {
-            TS -= 1 * Time.deltaTime;
+            StepTime -= 1 * Time.deltaTime;
         }
 	}
 }
