@@ -5,7 +5,7 @@ public class _04_MonsterFire : MonoBehaviour
 {
     public GameObject MonsterBullet;
     public GameObject Sounds;
-    private float TimeA;
+    private float FireTime;
 
     public float MonsterSpeed;
     public float MonsterLife;
@@ -28,15 +28,15 @@ public class _04_MonsterFire : MonoBehaviour
         // The enemy moves along its local -Z axis, towards the player.
         transform.Translate(0, 0, -MonsterSpeed * Time.deltaTime);
 
-        // TimeA starts at 0, so the enemy fires on its first frame and then every 2 seconds.
-        if (TimeA <= 0)
+        // FireTime starts at 0, so the enemy fires on its first frame and then every 2 seconds.
+        if (FireTime <= 0)
         {
             Instantiate(MonsterBullet, transform.position, transform.rotation);
-            TimeA = 2;
+            FireTime = 2;
         }
         else
         {
-            TimeA -= 1 * Time.deltaTime;
+            FireTime -= 1 * Time.deltaTime;
         }
 
 
