@@ -48,7 +48,7 @@ public class _04_MonsterFire : MonoBehaviour
 
             // A roll of 0 to 39 drops a Bun (40%), 40 to 54 drops a Love (15%), and 55 to 99 drops
             // nothing (45%).
-            int i = UnityEngine.Random.Range(0, 100);
+            int i = Random.Range(0, 100);
             if (i >= 0 && i < 40)
             {
                 Instantiate(Bun, transform.position, transform.rotation);
